@@ -40,10 +40,10 @@ namespace CriteriaPack.XFormsCriterion
 
         void XFormControl_ControlSetup(object sender, EventArgs e)
         {
-            ((XFormControl)sender).AfterSubmitPostedData += XFormCriterion_AfterSubmitPostedData;
+            ((XFormControl)sender).AfterSubmitPostedData += XFormControl_AfterSubmitPostedData;
         }
 
-        void XFormCriterion_AfterSubmitPostedData(object sender, SaveFormDataEventArgs e)
+        void XFormControl_AfterSubmitPostedData(object sender, SaveFormDataEventArgs e)
         {
             if (((XFormControl)sender).FormDefinition.Id.ToString() == Model.SelectedXForm)
             {
